@@ -173,8 +173,8 @@ public class ItemManager : Singleton<ItemManager> {
 				items[ i ].Tick();
 
 			// 게임중일대 지속시간, 드랍타이머 카운트 다운
-			if( GameController.Instance.state == GameController.STATE.GAME ){
-				// Timers run only in GAME state and may go negative. A negative drop timer makes
+			if( GameController.Instance.state == GameController.STATE.eBTL ){
+				// Timers run only in the eBTL state and may go negative. A negative drop timer makes
 				// that item eligible in DropItem.
 				affectTimer[ i ] -= Time.deltaTime;
 				dropTimer[ i ] -= Time.deltaTime;

@@ -29,7 +29,7 @@ public class UIUpgradeItem : MonoBehaviour
 
   public void Validate()
   {
-    if (index == (int)Item.TYPE.WEAPON) {
+    if (index == (int)Item.TYPE.MAX_HP) {
       if (level >= 10) {
         levelLabel.text = "LV.MAX";
         levelBar.value = 1f;
@@ -111,32 +111,32 @@ public class UIUpgradeItem : MonoBehaviour
 
     switch (index)
     {
-      case (int)( Item.TYPE.LUKY_BAR ):
+      case (int)( Item.TYPE.POWER ):
       {
         descLabel.text = string.Format(descFormat, ItemManager.GetItemEffectTime((Item.TYPE)index));
         break;
       }
-      case (int)( Item.TYPE.DOUBLE_SCORE ):
+      case (int)( Item.TYPE.MOVE_SPEED ):
       {
         descLabel.text = string.Format(descFormat, ItemManager.GetItemEffectDesc((Item.TYPE)index)*100f, ItemManager.GetItemEffectTime((Item.TYPE)index));
         break;
       }
-      case (int)( Item.TYPE.FEVER_MODE ):
+      case (int)( Item.TYPE.SPIN_SPEED ):
       {
         descLabel.text = string.Format(descFormat, ItemManager.GetItemEffectDesc((Item.TYPE)index)*100f, ItemManager.GetItemEffectTime((Item.TYPE)index));
         break;
       }
-      case (int)( Item.TYPE.FEVER_TIME ):
+      case (int)( Item.TYPE.MAGNET ):
       {
         descLabel.text = string.Format(descFormat, ItemManager.GetItemEffectTime((Item.TYPE)index));
         break;
       }
-      case (int)( Item.TYPE.SLOW_BOMB ):
+      case (int)( Item.TYPE.HEALTH ):
       {
         descLabel.text = string.Format(descFormat, ItemManager.GetItemEffectDesc((Item.TYPE)index)*100f);
         break;
       }
-      case (int)( Item.TYPE.WEAPON ):
+      case (int)( Item.TYPE.MAX_HP ):
       {
         descLabel.text = string.Format(descFormat, string.Format("+{0}%", ItemManager.GetItemEffectDesc((Item.TYPE)index)));
         break;
@@ -152,7 +152,7 @@ public class UIUpgradeItem : MonoBehaviour
       return;
     }
 
-    if (index == (int)(Item.TYPE.WEAPON) && level >= 10)
+    if (index == (int)(Item.TYPE.MAX_HP) && level >= 10)
     {
       return;
     }

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Bullet : MonoBehaviour
+{
+    public enum TYPE
+    {
+        SLOW,
+        POISON
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Trap : MonoBehaviour
+{
+    public Bullet.TYPE type;
+}
