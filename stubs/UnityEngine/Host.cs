@@ -77,10 +77,11 @@ namespace UnityEngine
             keys.Clear();
         }
 
-        public static void Run(float seconds, float deltaTime = 1f / 30f)
+        // Frames at 30 per second for that much game time.
+        public static void Run(float seconds)
         {
-            for (int frame = Mathf.CeilToInt(seconds / deltaTime - 0.001f); frame > 0; frame--)
-                Frame(deltaTime);
+            for (int frame = Mathf.CeilToInt(seconds * 30f - 0.001f); frame > 0; frame--)
+                Frame(1f / 30f);
         }
     }
 
