@@ -47,7 +47,7 @@ public static class Scenes
 
     static Sprite[] Sprites(int count)
     {
-        return Enumerable.Range(0, count).Select(i => new Sprite { name = "frame_" + i }).ToArray();
+        return Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
     }
 
     static void Menu()
