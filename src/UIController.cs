@@ -248,11 +248,11 @@ public class UIController : Singleton<UIController>
     if (charItem[index].lockImage != null)
       NGUITools.SetActive(charItem[index].lockImage, false);
 
-    yield return new WaitForSeconds(2.8f);
-
     int coinAmount = SecurePlayerPrefs.GetInt("coinAmount", 0);
     SecurePlayerPrefs.SetInt("coinAmount", coinAmount - OPEN_CHARACTER_FARE);
     SecurePlayerPrefs.SetInt(string.Format("character_{0}", index), 1);
+
+    yield return new WaitForSeconds(2.8f);
 
     Validate();
 

@@ -170,7 +170,7 @@ public class UIUpgradeItem : MonoBehaviour
 
     UIController.Instance.Validate();
 
-    if (level > 10)
+    if (level > 10 || (index == (int)(Item.TYPE.MAX_HP) && level >= 10))
     {
       UM_GameServiceManager.Instance.IncrementAchievement(string.Format("upgrade{0}", index), 100f);
     }

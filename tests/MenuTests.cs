@@ -56,10 +56,11 @@ public class MenuTests
         Fresh.Load(1, ("coinAmount", 3500));
         ui.NextCharacter();
         ui.BuyCharacter();
+        ui.BuyCharacter();
         Assert.False(ui.charItem[1].lockImage.activeSelf);
         Assert.True(ui.openCharAnimator.GetCurrentAnimatorStateInfo(0).IsName("openCharAnimation"));
         Host.Run(2.7f);
-        Assert.Equal(3500, Fresh.Pref("coinAmount"));
+        Assert.False(ui.playBtn.activeSelf);
         Host.Run(0.2f);
         Assert.Equal(500, Fresh.Pref("coinAmount"));
         Assert.Equal(1, Fresh.Pref("character_1"));
@@ -129,13 +130,14 @@ public class MenuTests
     [Fact]
     public void UpgradeStopsAtTheTopLevel()
     {
-        Fresh.Load(1, ("coinAmount", 100000), ("upgrade_0", 10), ("upgrade_5", 10));
+        Fresh.Load(1, ("coinAmount", 100000), ("upgrade_0", 10), ("upgrade_5", 9));
         Assert.Contains("achievement upgrade0", Fresh.Log(() => ui.upgradeItem[0].Upgrade()));
         ui.upgradeItem[0].Upgrade();
+        Assert.Contains("achievement upgrade5", Fresh.Log(() => ui.upgradeItem[5].Upgrade()));
         ui.upgradeItem[5].Upgrade();
         Assert.Equal(11, Fresh.Pref("upgrade_0"));
         Assert.Equal(10, Fresh.Pref("upgrade_5"));
-        Assert.Equal(100000 - 4500, Fresh.Pref("coinAmount"));
+        Assert.Equal(100000 - 4500 - 6750, Fresh.Pref("coinAmount"));
     }
 
     [Fact]
