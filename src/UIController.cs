@@ -261,7 +261,7 @@ public class UIController : Singleton<UIController>
 
   private void ValidateButton()
   {
-    bool locked = SecurePlayerPrefs.GetInt(string.Format("character_{0}", charIndex), 0) > 0;
+    bool unlocked = SecurePlayerPrefs.GetInt(string.Format("character_{0}", charIndex), 0) > 0;
 
     UILabel buyBtnLabel = buyBtn.GetComponentInChildren<UILabel>();
     UILabel moreBtnLabel = moreBtn.GetComponentInChildren<UILabel>();
@@ -269,7 +269,7 @@ public class UIController : Singleton<UIController>
     buyBtnLabel.text =  OPEN_CHARACTER_FARE.ToString();
     moreBtnLabel.text =  OPEN_CHARACTER_FARE.ToString();
 
-    if (locked)
+    if (unlocked)
     {
       NGUITools.SetActive(playBtn, true);
 
