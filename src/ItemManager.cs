@@ -217,7 +217,7 @@ public class ItemManager : Singleton<ItemManager> {
 		} else {
 			magnetSpriteIndex = 0;
 			// Picking up an active item resets its remaining time rather than adding to it.
-			affectTimer[ itemIndex ] = GetItemEffectTime( (Item.TYPE)itemIndex );
+			affectTimer[ itemIndex ] = GetItemEffectTime( type );
 			// ui
 			activeItemLabel[ itemIndex ].transform.parent.gameObject.SetActive( true );
 			activeItemLabel[ itemIndex ].transform.parent.parent.GetComponent<UIGrid>().Reposition();
@@ -228,7 +228,7 @@ public class ItemManager : Singleton<ItemManager> {
 	}
 
 	public void DropItem( Vector3 position ){
-		int[] index = new int[ 5 ]; 
+		int[] index = new int[ items.Length ]; 
 		int max = 0;
 		for( int i = 0 ; i < index.Length ; ++ i ){
 			// 보유 체크 + 남은 sec < 0 + 화면에 없을 때
