@@ -150,11 +150,11 @@ public class Player : MonoBehaviour
         return atk + (int)Singleton<ItemManager>.Instance.GetItemEffect(Item.TYPE.POWER);
 	}
 
-    public void Hit(float atk)
+    public void Hit(float damage)
     {
         // No damage once dead or in the ePOL state.
         if (!IsAlive() || Singleton<GameController>.Instance.state == GameController.STATE.ePOL) return;
-        life -= atk;
+        life -= damage;
         isHit = true;
         spriteRenderer.color = new Color(1f, 0.4f, 0.4f);
         if (life <= 0)
